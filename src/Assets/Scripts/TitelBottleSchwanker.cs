@@ -1,0 +1,38 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class TitelBottleSchwanker : MonoBehaviour
+{
+    public GameObject bottle;
+
+    private float sinCounter;
+
+    private float sinAdder;
+
+    private float sinMulti;
+
+    private float baseAngle;
+
+    private float baseZ;
+
+    public void Start()
+    {
+        baseAngle = bottle.transform.eulerAngles.x;
+        baseZ = ((Component)this).transform.localPosition.z;
+        sinAdder = UnityEngine.Random.Range(0, 0.05F);
+        sinMulti = UnityEngine.Random.Range(0, 10F);
+    }
+
+    public void Update()
+    {
+        sinCounter += sinAdder;
+        float newAngle = baseAngle + (Mathf.Sin(sinCounter) * sinMulti);
+        Vector3 tmp = bottle.transform.eulerAngles;
+        Vector3 tmp1 = tmp;
+        tmp1.x = newAngle;
+        Vector3 tmp2 = tmp1;
+        bottle.transform.eulerAngles = tmp2;
+    }
+}

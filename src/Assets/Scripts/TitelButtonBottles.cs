@@ -1,0 +1,45 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class TitelButtonBottles : MonoBehaviour
+{
+    public GameObject wholeButton;
+
+    public GameObject ExplosionBottle;
+
+    public AudioClip crashSound;
+
+    public void Start()
+    {
+        Globals.optionSelected = string.Empty;
+    }
+
+    public void Update()
+    {
+    }
+
+    public virtual void doExplode(GameObject getObject)
+    {
+        GameObject newExplosion = (GameObject)Instantiate(ExplosionBottle, ((Component)this).gameObject.transform.position, ((Component)this).gameObject.transform.rotation);
+        newExplosion.transform.localScale = ((Component)this).gameObject.transform.localScale;
+        newExplosion.transform.position = ((Component)this).gameObject.transform.position;
+        Vector3 explosionPos = ((Component)this).gameObject.transform.position;
+        Collider[] colliders = Physics.OverlapSphere(explosionPos, 20);
+        explosionPos.z = explosionPos.z - 2;
+        explosionPos.y = explosionPos.y + 0.5F;
+        newExplosion.AddComponent("AudioSource");
+        newExplosion.audio.clip = crashSound;
+        newExplosion.audio.Play();
+        foreach (Collider hit in colliders)
+        {
+            if (!hit)
+            {
+                continue;
+            }
+            if (hit.rigidbody) ((Component)hit).rigidbody.AddExplosionForce(UnityEngine.Random.Range(300, 500), explosionPos, 20, 0);
+        }
+        Destroy(getObject);
+    }
+}
