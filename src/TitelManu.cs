@@ -60,6 +60,9 @@ public class TitelManu : MonoBehaviour {
 	
 	
 	public virtual void Start () {
+		Globals.useFinger = PlayerPrefs.GetString("userInput") != "acc";
+		Globals.useAccelerometer = !Globals.useFinger;
+		StartCoroutine(Globals.gs.saveGamestats());
 		checkBlinzeln();
 		gameObject.AddComponent("AudioSource");
 		if(PlayerPrefs.HasKey("countGames") && (PlayerPrefs.GetInt("countGames") > 5))
