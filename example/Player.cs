@@ -74,13 +74,13 @@ public static class Player
         var manu = new GameObject("Manu");
         manu.AddComponent<AudioSource>();
         manu.AddComponent<Animator>();
-        var mover = Add<ManuMover>(manu);
-        mover.head.AddComponent<AudioSource>();
-        mover.pushGO.AddComponent<Rigidbody>();
-        Add<Schwanken>(manu);
         var sign = new GameObject("Schild");
         sign.AddComponent<Rigidbody>();
         Add<SchildClick>(sign, s => s.manuel = manu);
+        var mover = Add<ManuMover>(manu, m => m.schild = sign);
+        mover.head.AddComponent<AudioSource>();
+        mover.pushGO.AddComponent<Rigidbody>();
+        Add<Schwanken>(manu);
     }
 
     static void Highscore()

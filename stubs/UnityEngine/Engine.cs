@@ -15,7 +15,7 @@ namespace UnityEngine
         internal static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
         internal static float time;
 
-        public static List<T> All<T>() where T : Component =>
+        internal static List<T> All<T>() where T : Component =>
             objects.ToArray().SelectMany(o => o.components).OfType<T>().Where(c => c).ToList();
 
         public static void Frame()

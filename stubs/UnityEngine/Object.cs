@@ -54,7 +54,7 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        public readonly List<Component> components = new List<Component>();
+        internal readonly List<Component> components = new List<Component>();
         public Transform transform;
 
         public GameObject(string name)

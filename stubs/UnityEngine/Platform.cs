@@ -77,7 +77,7 @@ namespace UnityEngine
 
     public class WWWForm
     {
-        public readonly Dictionary<string, string> fields = new Dictionary<string, string>();
+        internal readonly Dictionary<string, string> fields = new Dictionary<string, string>();
         public void AddField(string name, string value) => fields[name] = value;
         public void AddField(string name, int value) => fields[name] = value.ToString();
     }
