@@ -96,11 +96,9 @@ namespace UnityEngine
         public new string name => gameObject.name;
         public Transform transform => gameObject.transform;
         public Camera camera => gameObject.camera;
-        public AudioSource audio => gameObject.audio;
         public Rigidbody rigidbody => gameObject.rigidbody;
         public Animation animation => gameObject.animation;
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public Component GetComponent(string type) => gameObject.GetComponent(type);
     }
 
     public class Behaviour : Component
