@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -18,6 +19,7 @@ static class Game
     {
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Port);
         Service = GamestatsServer.Start(Port);
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => File.Delete(Prefs);
     }
 
     public static int FreePort()
@@ -47,6 +49,27 @@ static class Game
 
     // Starts a walk and waits until Manu sleeps and the end display shows.
     public static string WalkToTheEnd() => Run("click Start", "wait 2", "click", "wait 20", "show");
+
+    // The prefs file that the start keeps beside it; the tests that start it as a child process begin without it.
+    public static readonly string Prefs = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
+
+    // A start of the start in its own process, as from the command line.
+    public static Process Start(string proxy = null)
+    {
+        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true };
+        if (proxy != null) start.Environment["http_proxy"] = proxy;
+        return Process.Start(start);
+    }
+
+    public static string Play(params string[] commands)
+    {
+        using var game = Start();
+        game.StandardInput.WriteLine(string.Join("\n", commands));
+        game.StandardInput.Close();
+        string output = game.StandardOutput.ReadToEnd();
+        game.WaitForExit();
+        return output;
+    }
 
     static string Output(Action action)
     {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -87,9 +86,8 @@ public class ServiceTests
     public async Task J11_AVisitThatCouldNotBeSentIsSentWhenTheTitleIsShownAgain()
     {
         int port = Game.FreePort();
-        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true };
-        start.Environment["http_proxy"] = "http://127.0.0.1:" + port;
-        using var game = Process.Start(start);
+        File.Delete(Game.Prefs);
+        using var game = Game.Start("http://127.0.0.1:" + port);
         game.StandardInput.WriteLine("wait 1\nshow");
         string line, output = "";
         while (!(line = game.StandardOutput.ReadLine()).StartsWith("walk:")) output += line;
@@ -101,6 +99,23 @@ public class ServiceTests
         game.StandardOutput.ReadToEnd();
         game.WaitForExit();
         await service.StopAsync();
+        File.Delete(Game.Prefs);
         Assert.Equal(before + 1, GamestatsServer.visits["1"]);
+    }
+
+    [Fact]
+    public void ASecondStartReadsBackWhatTheFirstSaved()
+    {
+        File.Delete(Game.Prefs);
+        try
+        {
+            Game.Play("click Options", "wait 2", "press acc", "click Back", "wait 2", "click Start", "wait 2", "click", "wait 20", "type Anna", "press btnSave", "wait 2");
+            var output = Game.Play("click Options", "wait 2", "show", "click Back", "wait 2", "click Start", "wait 2", "click", "wait 20", "show");
+            Assert.Contains("[acc] alpha 1", output);
+            Assert.Contains("txtName: Anna", output);
+            Assert.Contains("Try to save GameStats! Status 2", output);
+            Assert.Contains("GameCount = 2", output);
+        }
+        finally { File.Delete(Game.Prefs); }
     }
 }

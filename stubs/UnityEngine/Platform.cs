@@ -1,7 +1,10 @@
 // Stand-in for the Unity engine (not rebuilt): input the start sets, screen, settings, prefs in
-// memory, logging, the GUI (keeps the text the last frame drew), the on-screen keyboard and WWW.
+// a file, logging, the GUI (keeps the text the last frame drew), the on-screen keyboard and WWW.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -34,17 +37,39 @@ namespace UnityEngine
         public static string deviceModel = "PC", operatingSystem = Environment.OSVersion.ToString();
     }
 
+    // Kept in PlayerPrefs.txt beside the start, one "key<TAB>type<TAB>value" a line.
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
-        public static bool HasKey(string key) => prefs.ContainsKey(key);
-        public static void DeleteAll() => prefs.Clear();
-        public static int GetInt(string key) => prefs.TryGetValue(key, out var v) ? (int)v : 0;
-        public static float GetFloat(string key) => prefs.TryGetValue(key, out var v) ? (float)v : 0;
-        public static string GetString(string key) => prefs.TryGetValue(key, out var v) ? (string)v : "";
-        public static void SetInt(string key, int value) => prefs[key] = value;
-        public static void SetFloat(string key, float value) => prefs[key] = value;
-        public static void SetString(string key, string value) => prefs[key] = value;
+        static readonly string file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
+        static Dictionary<string, object> prefs;
+
+        static Dictionary<string, object> Prefs()
+        {
+            if (prefs != null) return prefs;
+            prefs = new Dictionary<string, object>();
+            if (File.Exists(file))
+                foreach (var line in File.ReadAllLines(file))
+                {
+                    var f = line.Split('\t', 3);
+                    prefs[f[0]] = f[1] == "int" ? int.Parse(f[2]) : f[1] == "float" ? float.Parse(f[2], CultureInfo.InvariantCulture) : f[2];
+                }
+            return prefs;
+        }
+
+        static void Set(string key, object value)
+        {
+            Prefs()[key] = value;
+            File.WriteAllLines(file, prefs.Select(p => p.Key + "\t" + (p.Value is int ? "int" : p.Value is float ? "float" : "string") + "\t" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
+        }
+
+        public static bool HasKey(string key) => Prefs().ContainsKey(key);
+        public static void DeleteAll() { prefs = new Dictionary<string, object>(); File.WriteAllText(file, ""); }
+        public static int GetInt(string key) => Prefs().TryGetValue(key, out var v) ? (int)v : 0;
+        public static float GetFloat(string key) => Prefs().TryGetValue(key, out var v) ? (float)v : 0;
+        public static string GetString(string key) => Prefs().TryGetValue(key, out var v) ? (string)v : "";
+        public static void SetInt(string key, int value) => Set(key, value);
+        public static void SetFloat(string key, float value) => Set(key, value);
+        public static void SetString(string key, string value) => Set(key, value);
     }
 
     public static class Debug
