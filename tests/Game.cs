@@ -50,7 +50,7 @@ static class Game
     // Starts a walk and waits until Manu sleeps and the end display shows.
     public static string WalkToTheEnd() => Run("click Start", "wait 2", "click", "wait 20", "show");
 
-    // The prefs file that the start keeps beside it; the tests that start it as a child process begin without it.
+    // The prefs file that the start keeps beside it; the tests that start it as a child process begin without it, and none is left.
     public static readonly string Prefs = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
 
     // A start of the start in its own process, as from the command line.

@@ -99,7 +99,6 @@ public class ServiceTests
         game.StandardOutput.ReadToEnd();
         game.WaitForExit();
         await service.StopAsync();
-        File.Delete(Game.Prefs);
         Assert.Equal(before + 1, GamestatsServer.visits["1"]);
     }
 
@@ -107,15 +106,11 @@ public class ServiceTests
     public void ASecondStartReadsBackWhatTheFirstSaved()
     {
         File.Delete(Game.Prefs);
-        try
-        {
-            Game.Play("click Options", "wait 2", "press acc", "click Back", "wait 2", "click Start", "wait 2", "click", "wait 20", "type Anna", "press btnSave", "wait 2");
-            var output = Game.Play("click Options", "wait 2", "show", "click Back", "wait 2", "click Start", "wait 2", "click", "wait 20", "show");
-            Assert.Contains("[acc] alpha 1", output);
-            Assert.Contains("txtName: Anna", output);
-            Assert.Contains("Try to save GameStats! Status 2", output);
-            Assert.Contains("GameCount = 2", output);
-        }
-        finally { File.Delete(Game.Prefs); }
+        Game.Play("click Options", "wait 2", "press acc", "click Back", "wait 2", "click Start", "wait 2", "click", "wait 20", "type Anna", "press btnSave", "wait 2");
+        var output = Game.Play("click Options", "wait 2", "show", "click Back", "wait 2", "click Start", "wait 2", "click", "wait 20", "show");
+        Assert.Contains("[acc] alpha 1", output);
+        Assert.Contains("txtName: Anna", output);
+        Assert.Contains("Try to save GameStats! Status 2", output);
+        Assert.Contains("GameCount = 2", output);
     }
 }

@@ -41,35 +41,19 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static readonly string file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
-        static Dictionary<string, object> prefs;
+        static readonly Dictionary<string, object> prefs = !File.Exists(file) ? new Dictionary<string, object>() :
+            File.ReadAllLines(file).Select(line => line.Split('\t', 3)).ToDictionary(f => f[0], f => f[1] == "int" ? int.Parse(f[2]) : f[1] == "float" ? float.Parse(f[2], CultureInfo.InvariantCulture) : (object)f[2]);
 
-        static Dictionary<string, object> Prefs()
-        {
-            if (prefs != null) return prefs;
-            prefs = new Dictionary<string, object>();
-            if (File.Exists(file))
-                foreach (var line in File.ReadAllLines(file))
-                {
-                    var f = line.Split('\t', 3);
-                    prefs[f[0]] = f[1] == "int" ? int.Parse(f[2]) : f[1] == "float" ? float.Parse(f[2], CultureInfo.InvariantCulture) : f[2];
-                }
-            return prefs;
-        }
+        static void Save() => File.WriteAllLines(file, prefs.Select(p => p.Key + "\t" + (p.Value is int ? "int" : p.Value is float ? "float" : "string") + "\t" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
 
-        static void Set(string key, object value)
-        {
-            Prefs()[key] = value;
-            File.WriteAllLines(file, prefs.Select(p => p.Key + "\t" + (p.Value is int ? "int" : p.Value is float ? "float" : "string") + "\t" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
-        }
-
-        public static bool HasKey(string key) => Prefs().ContainsKey(key);
-        public static void DeleteAll() { prefs = new Dictionary<string, object>(); File.WriteAllText(file, ""); }
-        public static int GetInt(string key) => Prefs().TryGetValue(key, out var v) ? (int)v : 0;
-        public static float GetFloat(string key) => Prefs().TryGetValue(key, out var v) ? (float)v : 0;
-        public static string GetString(string key) => Prefs().TryGetValue(key, out var v) ? (string)v : "";
-        public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
-        public static void SetString(string key, string value) => Set(key, value);
+        public static bool HasKey(string key) => prefs.ContainsKey(key);
+        public static void DeleteAll() { prefs.Clear(); Save(); }
+        public static int GetInt(string key) => prefs.TryGetValue(key, out var v) ? (int)v : 0;
+        public static float GetFloat(string key) => prefs.TryGetValue(key, out var v) ? (float)v : 0;
+        public static string GetString(string key) => prefs.TryGetValue(key, out var v) ? (string)v : "";
+        public static void SetInt(string key, int value) { prefs[key] = value; Save(); }
+        public static void SetFloat(string key, float value) { prefs[key] = value; Save(); }
+        public static void SetString(string key, string value) { prefs[key] = value; Save(); }
     }
 
     public static class Debug
