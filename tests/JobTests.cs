@@ -78,6 +78,13 @@ public class JobTests
         var road = Engine.objects.Where(o => o.name == "HTGSegment").Select(o => o.transform.position.z).ToList();
         Assert.Equal(5, road.Count);
         Assert.True(road.Min() < -11);
+
+        // The old-style road stays old style when its segments are replaced.
+        Game.New(() => Globals.oldStyle = true);
+        Game.Run("click Start", "wait 2", "click", "wait 4");
+        Globals.oldStyle = false;
+        Assert.Equal(5, Engine.objects.Count(o => o.name == "HTGSegmentOldStyle"));
+        Assert.DoesNotContain(Engine.objects, o => o.name == "HTGSegment");
     }
 
     static float Walk(Func<float, string> steer, Action before = null)

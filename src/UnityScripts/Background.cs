@@ -96,7 +96,7 @@ public class Background : MonoBehaviour
 			{
 				// Add new Scenery Object
 				GameObject newHtgObj = null;
-				newHtgObj = (GameObject) Instantiate(HTGSegment);
+				newHtgObj = (GameObject) Instantiate(Globals.oldStyle ? HTGSegmentOldStyle : HTGSegment);
 				
 				// change z axis
 				float newPos = ( sce.transform.position.z - htgElements.Count*10);
