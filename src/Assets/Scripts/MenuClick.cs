@@ -17,7 +17,7 @@ public class MenuClick : MonoBehaviour
     {
         if (Input.GetButtonDown("Fire1"))
         {
-            Ray ray = ((Component)this).camera.ScreenPointToRay(Input.mousePosition);
+            Ray ray = camera.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit = default(RaycastHit);
             if (Physics.Raycast(ray, out hit, 100))
             {
@@ -27,7 +27,7 @@ public class MenuClick : MonoBehaviour
                     {
                         Globals.optionSelected = hit.collider.name;
                         print(RuntimeServices.op_Addition("Option selected: ", Globals.optionSelected));
-                        doExplode(((Component)hit.transform).gameObject, ((Component)((Component)hit.transform).gameObject.transform.parent).gameObject);
+                        doExplode(hit.transform.gameObject, hit.transform.parent.gameObject);
                     }
             }
         }
@@ -53,7 +53,7 @@ public class MenuClick : MonoBehaviour
             {
                 continue;
             }
-            if (hit.rigidbody) ((Component)hit).rigidbody.AddExplosionForce(UnityEngine.Random.Range(300, 500), explosionPos, 20, 0);
+            if (hit.rigidbody) hit.rigidbody.AddExplosionForce(UnityEngine.Random.Range(300, 500), explosionPos, 20, 0);
         }
         Destroy(getParentObject);
     }

@@ -77,14 +77,14 @@ public class Schwanken : MonoBehaviour
             {
                 besaufCounter = besaufCounterBase;
                 Besauffaktor -= 0.5F;
-                if (!(Besauffaktor >= 3))
+                if (Besauffaktor < 3)
                 {
                     Besauffaktor = 3;
                     schwankfaktor = 0.25F;
                 }
             }
-            if (!(randomizerKorrektur >= randomizer)) randomizerKorrektur += 0.2F;
-            if (!(randomizerKorrektur <= randomizer)) randomizerKorrektur -= 0.2F;
+            if (randomizerKorrektur < randomizer) randomizerKorrektur += 0.2F;
+            if (randomizerKorrektur > randomizer) randomizerKorrektur -= 0.2F;
         }
     }
 }

@@ -15,10 +15,8 @@ public class SmartphoneSchwanken : MonoBehaviour
     {
         sinCount += 2 * Time.deltaTime;
         float newAngle = Mathf.Sin(sinCount) * 7;
-        Vector3 tmp = ((Component)this).transform.localEulerAngles;
-        Vector3 tmp1 = tmp;
-        tmp1.z = newAngle;
-        Vector3 tmp2 = tmp1;
-        ((Component)this).transform.localEulerAngles = tmp2;
+        Vector3 angles = transform.localEulerAngles;
+        angles.z = newAngle;
+        transform.localEulerAngles = angles;
     }
 }

@@ -20,7 +20,7 @@ public class TitelBottleSchwanker : MonoBehaviour
     public void Start()
     {
         baseAngle = bottle.transform.eulerAngles.x;
-        baseZ = ((Component)this).transform.localPosition.z;
+        baseZ = transform.localPosition.z;
         sinAdder = UnityEngine.Random.Range(0, 0.05F);
         sinMulti = UnityEngine.Random.Range(0, 10F);
     }
@@ -29,10 +29,8 @@ public class TitelBottleSchwanker : MonoBehaviour
     {
         sinCounter += sinAdder;
         float newAngle = baseAngle + (Mathf.Sin(sinCounter) * sinMulti);
-        Vector3 tmp = bottle.transform.eulerAngles;
-        Vector3 tmp1 = tmp;
-        tmp1.x = newAngle;
-        Vector3 tmp2 = tmp1;
-        bottle.transform.eulerAngles = tmp2;
+        Vector3 angles = bottle.transform.eulerAngles;
+        angles.x = newAngle;
+        bottle.transform.eulerAngles = angles;
     }
 }

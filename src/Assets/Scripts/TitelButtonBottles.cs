@@ -22,10 +22,10 @@ public class TitelButtonBottles : MonoBehaviour
 
     public virtual void doExplode(GameObject getObject)
     {
-        GameObject newExplosion = (GameObject)Instantiate(ExplosionBottle, ((Component)this).gameObject.transform.position, ((Component)this).gameObject.transform.rotation);
-        newExplosion.transform.localScale = ((Component)this).gameObject.transform.localScale;
-        newExplosion.transform.position = ((Component)this).gameObject.transform.position;
-        Vector3 explosionPos = ((Component)this).gameObject.transform.position;
+        GameObject newExplosion = (GameObject)Instantiate(ExplosionBottle, gameObject.transform.position, gameObject.transform.rotation);
+        newExplosion.transform.localScale = gameObject.transform.localScale;
+        newExplosion.transform.position = gameObject.transform.position;
+        Vector3 explosionPos = gameObject.transform.position;
         Collider[] colliders = Physics.OverlapSphere(explosionPos, 20);
         explosionPos.z = explosionPos.z - 2;
         explosionPos.y = explosionPos.y + 0.5F;
@@ -38,7 +38,7 @@ public class TitelButtonBottles : MonoBehaviour
             {
                 continue;
             }
-            if (hit.rigidbody) ((Component)hit).rigidbody.AddExplosionForce(UnityEngine.Random.Range(300, 500), explosionPos, 20, 0);
+            if (hit.rigidbody) hit.rigidbody.AddExplosionForce(UnityEngine.Random.Range(300, 500), explosionPos, 20, 0);
         }
         Destroy(getObject);
     }
