@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -21,12 +20,12 @@ public class MenuClick : MonoBehaviour
             RaycastHit hit = default(RaycastHit);
             if (Physics.Raycast(ray, out hit, 100))
             {
-                print(RuntimeServices.op_Addition("Hit: ", hit.collider.name));
+                print("Hit: " + hit.collider.name);
                 if ((hit.collider.name == "Highscore" || hit.collider.name == "Options") || (hit.collider.name == "Start" || hit.collider.name == "Titel") || hit.collider.name == "Back")
                     if (Globals.optionSelected == string.Empty)
                     {
                         Globals.optionSelected = hit.collider.name;
-                        print(RuntimeServices.op_Addition("Option selected: ", Globals.optionSelected));
+                        print("Option selected: " + Globals.optionSelected);
                         doExplode(hit.transform.gameObject, hit.transform.parent.gameObject);
                     }
             }
