@@ -70,12 +70,12 @@ public class UIGameplay : MonoBehaviour {
         
         
         //Set MovieClip scales
-        float tmp1 = (float)Screen.width/960;
-        float tmp2 = (float)Screen.height/720;
-        if(tmp1 <= tmp2) {
-            MovieClipScale = tmp1;
+        float width = (float)Screen.width/960;
+        float height = (float)Screen.height/720;
+        if(width <= height) {
+            MovieClipScale = width;
         }else{
-            MovieClipScale = tmp2;
+            MovieClipScale = height;
         }
         mcDistance.scaleX = MovieClipScale;
         mcDistance.scaleY = MovieClipScale;
@@ -158,23 +158,20 @@ public class UIGameplay : MonoBehaviour {
     }
 
     public virtual void onFocusIn(FocusEvent e) {
-        TextField _tf = inputName;
-        prevTest = _tf.text;
+        prevTest = inputName.text;
         
         lastTxt = prevTest;
         keyboard = TouchScreenKeyboard.Open(prevTest, keyboardType);
-        activeInput = _tf;
+        activeInput = inputName;
     }
     public virtual void onFocusOut(FocusEvent e) {
-        TextField _tf = e.currentTarget as TextField;
-        
         activeInput = null;
         keyboard = null;
     }
     
     public virtual string convertDistance(int getDistance) {
         string finalString = "";
-        int _newDist = Mathf.RoundToInt((float)getDistance);
+        int _newDist = Mathf.RoundToInt(getDistance);
         string convert = _newDist+"";
         string _meter = "0";
         

@@ -43,8 +43,7 @@ public class Background : MonoBehaviour
 				
 				// change z axis
 				int newZ = -11 + i*10;
-				Vector3 pos = new Vector3();
-				pos = htgObj.transform.position;
+				Vector3 pos = htgObj.transform.position;
 				pos.z = newZ;
                 htgObj.transform.position = pos;
                 
@@ -59,7 +58,6 @@ public class Background : MonoBehaviour
 	public virtual void Update ()
 	{
 		float addZ;
-		float newZ;
 		
 		if( Globals.walkSpeed > 0 )
 		{
@@ -84,8 +82,7 @@ public class Background : MonoBehaviour
 			// change the translation
 			addZ = sce.transform.position.z + translateZ;
 			Vector3 pos = sce.transform.position;
-			newZ = addZ;
-			pos.z = newZ;
+			pos.z = addZ;
             sce.transform.position = pos;
             
 			
@@ -95,14 +92,12 @@ public class Background : MonoBehaviour
 			if( sce.transform.position.z > ( (htgElements.Count - 2)*10 ) )
 			{
 				// Add new Scenery Object
-				GameObject newHtgObj = null;
-				newHtgObj = (GameObject) Instantiate(Globals.oldStyle ? HTGSegmentOldStyle : HTGSegment);
+				GameObject newHtgObj = (GameObject) Instantiate(Globals.oldStyle ? HTGSegmentOldStyle : HTGSegment);
 				
 				// change z axis
 				float newPos = ( sce.transform.position.z - htgElements.Count*10);
 				Vector3 pos2 = newHtgObj.transform.position;
-				newZ = newPos;
-				pos2.z = newZ;
+				pos2.z = newPos;
                 newHtgObj.transform.position = pos2;
                 
 

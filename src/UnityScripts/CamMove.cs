@@ -25,8 +25,7 @@ public class CamMove : MonoBehaviour
 				
 				float newPosY = gameObject.transform.position.y + deltaY;
 				Vector3 pos = gameObject.transform.position;
-				float newY = newPosY;
-				pos.y = newY;
+				pos.y = newPosY;
 				gameObject.transform.position = pos;
 			}
 		}

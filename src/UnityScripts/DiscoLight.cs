@@ -47,8 +47,8 @@ public class DiscoLight : MonoBehaviour
 			float lvl = GetRMS(0);
 			lvl = lvl + GetRMS(1);
 			
-			light1.intensity = (float)(-5+(lvl*100));
-			light2.intensity = (float)(5-(lvl*100));
+			light1.intensity = -5+(lvl*100);
+			light2.intensity = 5-(lvl*100);
 			
 		}else
 		{

@@ -41,9 +41,9 @@ public class Options : MonoBehaviour
         mcoptions.scaleX = MovieClipScale;
         mcoptions.scaleY = MovieClipScale;
         stage.addChild(mcoptions);
-        optionsTitel = (TextField)((DisplayObjectContainer)mcoptions.getChildByName<MovieClip>("options")).getChildByName("optionsTitel");
-        optionsAcc = (MovieClip)((DisplayObjectContainer)mcoptions.getChildByName<MovieClip>("options")).getChildByName("acc");
-        optionsFinger = (MovieClip)((DisplayObjectContainer)mcoptions.getChildByName<MovieClip>("options")).getChildByName("finger");
+        optionsTitel = (TextField)mcoptions.getChildByName<MovieClip>("options").getChildByName("optionsTitel");
+        optionsAcc = (MovieClip)mcoptions.getChildByName<MovieClip>("options").getChildByName("acc");
+        optionsFinger = (MovieClip)mcoptions.getChildByName<MovieClip>("options").getChildByName("finger");
         checkAlphas();
         optionsFinger.addEventListener(MouseEvent.CLICK, delegate
         {
@@ -98,7 +98,7 @@ public class Options : MonoBehaviour
 
     public void Update()
     {
-        if ((mcoptions != null))
+        if (mcoptions != null)
             if (mcoptions.currentLabel == "stop1" || mcoptions.currentLabel == "stop2") mcoptions.stop();
     }
 }
