@@ -45,7 +45,7 @@ public Gamestats( int getNum )
 { 
 	if( !gamestatsSessionInited ) 
 	{ 
-	Debug.Log( ( "Init Gamestats with ID " + getNum) ); 
+	Debug.Log( "Init Gamestats with ID " + getNum ); 
 	gamestatsNumb = getNum; 
 	gamestatsVisitStatus = checkGameStatsFirstVisitStatus();
 	gamestatsSessionInited = true; 
@@ -53,7 +53,7 @@ public Gamestats( int getNum )
 	} 
 	else
 	{
-	Debug.Log( ( "Gamestats already inited and ready with ID " + gamestatsNumb) ); 
+	Debug.Log( "Gamestats already inited and ready with ID " + gamestatsNumb ); 
 	} 
 }
 
@@ -63,8 +63,7 @@ public Gamestats( int getNum )
 
 		public virtual IEnumerator saveGamestats()
 		{
-			bool getval = true; 
-				   if ( ( gamestatsSessionInited == getval ) && (!( gamestatsVisitSaved )) ) 
+				   if ( gamestatsSessionInited && !gamestatsVisitSaved ) 
 				   {
 				   	gamestatsVisitSaved = true;
 				   	
@@ -76,7 +75,7 @@ public Gamestats( int getNum )
 				    form.AddField( "visit_type", gamestatsVisitStatus ); 
 				   	form.AddField( "url", string.Empty ); 
 				    form.AddField( "flash_version", "Unity 3D" ); 
-				    form.AddField( "systemcapabilities", ( ( SystemInfo.deviceModel + " / " ) + SystemInfo.operatingSystem ) ); 
+				    form.AddField( "systemcapabilities", SystemInfo.deviceModel + " / " + SystemInfo.operatingSystem ); 
 				 
 				   	int t_openTasks = 1;
 				   	while( t_openTasks > 0)
@@ -122,7 +121,7 @@ public Gamestats( int getNum )
 						
 										
 					
-					var url = ( ( ( ( ( "http://www.gamestats.ch/load.php?game_id=" + gamestatsNumb ) + "&limit=" ) + hsLimit ) + "&num=" ) + hsNum );
+					var url = "http://www.gamestats.ch/load.php?game_id=" + gamestatsNumb + "&limit=" + hsLimit + "&num=" + hsNum;
 				    Debug.Log( "Try to load Highscore! URL: "  + url); 
 				   	
 				    var form = new WWWForm();
@@ -141,12 +140,12 @@ public Gamestats( int getNum )
 						var arr = parser.ParseString(urlCall.text);
 						
 						
-						Debug.Log( ( "Array Length: " + arr.Length ) );
+						Debug.Log( "Array Length: " + arr.Length );
 						
-						Debug.Log( ( "Status from GS data: " + arr[0]["status"] ) );
-						Debug.Log( ( "Intervall from GS data: " + arr[1]["intervall"] ) );
-						Debug.Log( ( "Date from GS data: " + arr[2]["date"] ) );
-						Debug.Log( ( "Number from GS data: " + arr[3]["number"] ) );
+						Debug.Log( "Status from GS data: " + arr[0]["status"] );
+						Debug.Log( "Intervall from GS data: " + arr[1]["intervall"] );
+						Debug.Log( "Date from GS data: " + arr[2]["date"] );
+						Debug.Log( "Number from GS data: " + arr[3]["number"] );
 						
 							//define highscoretitle
 							
@@ -154,22 +153,22 @@ public Gamestats( int getNum )
 
 							string aktdate = "" + arr[2]["date"];
 							
-							string aktdateMonth = getMonthName(Convert.ToString(aktdate.Substring(5,2)));
-							string aktdateDay = Convert.ToString(aktdate.Substring(8,2));
+							string aktdateMonth = getMonthName(aktdate.Substring(5,2));
+							string aktdateDay = aktdate.Substring(8,2);
 							
 							if( object.Equals( arr[1]["intervall"], "daily" ) )
-								hs_plustext = ( ( ( ( ( aktdateMonth + " " ) + aktdateDay ) + ", " ) + aktdate.Substring(0,4) ) + string.Empty );
+								hs_plustext = aktdateMonth + " " + aktdateDay + ", " + aktdate.Substring(0,4);
 							
 							if( object.Equals( arr[1]["intervall"], "monthly" ) )
-								hs_plustext = ( ( ( aktdateMonth + " " ) + aktdate.Substring(0,4) ) + string.Empty );
+								hs_plustext = aktdateMonth + " " + aktdate.Substring(0,4);
 								
 							if( object.Equals( arr[1]["intervall"], "yearly" ) )
-								hs_plustext = ( aktdate.Substring(0,4) + string.Empty );
+								hs_plustext = aktdate.Substring(0,4);
 								
 							if( object.Equals( arr[1]["intervall"], "weekly" ) )
 								hs_plustext = "of current week";
 							
-							hs_titel =  ( ( "Highscore " + hs_plustext) +  string.Empty );
+							hs_titel = "Highscore " + hs_plustext;
 									
 							hs_spalte1 = string.Empty;
 							hs_spalte4 = string.Empty;
@@ -183,8 +182,8 @@ public Gamestats( int getNum )
 								int tempZahl2 = hsLimit+hsHalf+i;
 								
 								
-								hs_spalte1 =  ( ( ( (hs_spalte1) + string.Empty ) + tempZahl1 ) + ".\n");
-								hs_spalte4 =  ( ( ( (hs_spalte4) + string.Empty ) + tempZahl2 ) + ".\n" );
+								hs_spalte1 = hs_spalte1 + tempZahl1 + ".\n";
+								hs_spalte4 = hs_spalte4 + tempZahl2 + ".\n";
 							} // ende for loop: Gamestats
 							
 							hs_spalte2 = string.Empty;
@@ -199,13 +198,13 @@ public Gamestats( int getNum )
 								
 								if( i <= (2+(hsHalf*2)) ) 
 								{
-									hs_spalte2 =  ( ( ( (hs_spalte2) + string.Empty ) + arr[i]["nick"] ) + "\n");
-									hs_spalte3 =  ( ( ( (hs_spalte3) + string.Empty ) + arr[i+1]["custom_1"] ) + "\n");
+									hs_spalte2 = hs_spalte2 + arr[i]["nick"] + "\n";
+									hs_spalte3 = hs_spalte3 + arr[i+1]["custom_1"] + "\n";
 								}
 								else
 								{
-									hs_spalte5 =  ( ( ( (hs_spalte5) + string.Empty ) + arr[i]["nick"] ) + "\n");
-									hs_spalte6 =  ( ( ( (hs_spalte6) + string.Empty ) + arr[i+1]["custom_1"] ) + "\n");
+									hs_spalte5 = hs_spalte5 + arr[i]["nick"] + "\n";
+									hs_spalte6 = hs_spalte6 + arr[i+1]["custom_1"] + "\n";
 								}
 								
 							}
@@ -280,13 +279,12 @@ public Gamestats( int getNum )
 		
 		public virtual IEnumerator saveHighscore( string getNick, string getCustom1, int getScore, callbackFunction callback, callbackFunction callbackError )
 		{
-			bool getval = true; 
 				   Debug.Log ( "Save function called" );
-				   if ( ( gamestatsSessionInited == getval ) ) 
+				   if ( gamestatsSessionInited ) 
 				   {
 				   	
 				   	var url = "http://www.gamestats.ch/save.php";
-				   	Debug.Log( ( "Try to save Highscore! URL: " + url));
+				   	Debug.Log( "Try to save Highscore! URL: " + url );
 				    
 				    var form = new WWWForm();
 				    form.AddField( "game_id", gamestatsNumb );
