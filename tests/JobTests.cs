@@ -11,7 +11,7 @@ public class JobTests
     static Component Part<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
     [Fact]
-    public void J1_TheTitleAnimatesManuTheBottlesAndThePhone()
+    public void TheTitleAnimatesManuTheBottlesAndThePhone()
     {
         Game.New();
         Game.Run("wait 16");
@@ -23,7 +23,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_AfterFiveGamesADrawStartsTheDisco()
+    public void AfterFiveGamesADrawStartsTheDisco()
     {
         Game.New(() => PlayerPrefs.SetInt("countGames", 6));
         for (int i = 0; i < 60 && !Globals.doDisco; i++) Game.Run("click Options", "wait 2", "click Back", "wait 2");
@@ -38,7 +38,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_EachBottleExplodesAndLeadsToItsScreenAndBack()
+    public void EachBottleExplodesAndLeadsToItsScreenAndBack()
     {
         Game.New();
         foreach (var (bottle, screen, back) in new[] { ("Options", "Options", "Back"), ("Highscore", "Highscore", "Titel"), ("Start", "Gameplay", null) })
@@ -56,7 +56,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_TheChosenInputIsSavedAndShown()
+    public void TheChosenInputIsSavedAndShown()
     {
         Game.New();
         var output = Game.Run("click Options", "wait 2", "press acc", "show", "press finger", "show");
@@ -69,7 +69,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_AClickStartsTheWalkAndTheRoadScrolls()
+    public void AClickStartsTheWalkAndTheRoadScrolls()
     {
         Game.New();
         var output = Game.Run("click Start", "wait 2", "click", "wait 4", "show");
@@ -96,7 +96,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_SteeringAgainstTheSwayKeepsManuUpLonger()
+    public void SteeringAgainstTheSwayKeepsManuUpLonger()
     {
         float alone = Walk(sway => "show");
         Assert.True(Walk(sway => "touch " + (sway > 0 ? 0 : 960)) > 4 * alone);
@@ -104,7 +104,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_PastTheSwayLimitManuSleepsAndTheCameraRises()
+    public void PastTheSwayLimitManuSleepsAndTheCameraRises()
     {
         Game.New();
         Game.Run("click Start", "wait 2", "click", "wait 10");
@@ -118,7 +118,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_TheEndDisplayShowsANewBestKeepsItAndCancelLeadsToTheTitle()
+    public void TheEndDisplayShowsANewBestKeepsItAndCancelLeadsToTheTitle()
     {
         Game.New();
         var output = Game.WalkToTheEnd();

@@ -10,7 +10,7 @@ using Xunit;
 public class ServiceTests
 {
     [Fact]
-    public void J9_ANameTypedAndSavedIsSentAndLeadsToTheTitle()
+    public void ANameTypedAndSavedIsSentAndLeadsToTheTitle()
     {
         Game.New();
         Game.WalkToTheEnd();
@@ -23,7 +23,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J9_InTheMobileBuildTheNameIsTypedOnTheKeyboard()
+    public void InTheMobileBuildTheNameIsTypedOnTheKeyboard()
     {
         Game.New(mobile: true);
         Game.WalkToTheEnd();
@@ -32,7 +32,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J10_TheHighscoreScreenShowsTheSavedWalksInRankOrder()
+    public void TheHighscoreScreenShowsTheSavedWalksInRankOrder()
     {
         foreach (var (name, seed) in new[] { ("Ann", 2), ("Bob", 3) })
         {
@@ -83,7 +83,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public async Task J11_AVisitThatCouldNotBeSentIsSentWhenTheTitleIsShownAgain()
+    public async Task AVisitThatCouldNotBeSentIsSentWhenTheTitleIsShownAgain()
     {
         int port = Game.FreePort();
         File.Delete(Game.Prefs);
