@@ -337,8 +337,7 @@ public class ManuMover : MonoBehaviour
 					
 					setLocalPosY(jaw,-0.0006707f);
 					
-					int x=0;
-					setLocalRotX(jaw,x);
+					setLocalRotX(jaw,0);
 				}
 				
 				setArmLeft();
@@ -421,9 +420,7 @@ public void setArmLeft(){
 	
 	public void holdBottle(){
 	
-		int fingerVal=60;
-
-			setEulerZ(handLfinger1_1,fingerVal);
+			setEulerZ(handLfinger1_1,60);
 			setEulerZ(handLfinger1_2,90);
 			setEulerZ(handLfinger1_3,90);
 			

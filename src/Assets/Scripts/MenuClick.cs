@@ -17,11 +17,11 @@ public class MenuClick : MonoBehaviour
         if (Input.GetButtonDown("Fire1"))
         {
             Ray ray = camera.ScreenPointToRay(Input.mousePosition);
-            RaycastHit hit = default(RaycastHit);
+            RaycastHit hit;
             if (Physics.Raycast(ray, out hit, 100))
             {
                 print("Hit: " + hit.collider.name);
-                if ((hit.collider.name == "Highscore" || hit.collider.name == "Options") || (hit.collider.name == "Start" || hit.collider.name == "Titel") || hit.collider.name == "Back")
+                if (hit.collider.name == "Highscore" || hit.collider.name == "Options" || hit.collider.name == "Start" || hit.collider.name == "Titel" || hit.collider.name == "Back")
                     if (Globals.optionSelected == string.Empty)
                     {
                         Globals.optionSelected = hit.collider.name;

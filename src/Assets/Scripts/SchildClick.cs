@@ -26,8 +26,7 @@ public class SchildClick : MonoBehaviour
             Camera.mainCamera.gameObject.audio.Play();
             Globals.started = true;
             Globals.walkSpeed = 0.55F;
-            Animator anim;
-            anim = (Animator)manuel.GetComponent(typeof(Animator));
+            Animator anim = (Animator)manuel.GetComponent(typeof(Animator));
             anim.SetBool("walking", true);
             Vector3 velocity = gameObject.rigidbody.velocity;
             velocity.x = 0;
